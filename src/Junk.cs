@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker type. It only picks the junk minimap icon.
+/// </summary>
+public class Junk : SpaceObject
+{
+
+}
