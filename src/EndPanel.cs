@@ -87,7 +87,8 @@ public class EndPanel : MonoBehaviour
         noCatText.gameObject.SetActive(false);
 
         engineText.gameObject.SetActive(false);
-        
+        noEngineText.gameObject.SetActive(false);
+
         // The black-hole ending shows no time.
         timeText.text = "";
     }

@@ -52,7 +52,7 @@ public class Engines : MonoBehaviour
         isRepaired = true;
 
         repairButton.SetActive(false);
-        repairButton.SetActive(false);
+        repairPrompt.SetActive(false);
         engineButton.SetActive(true);
 
         brokenText.gameObject.SetActive(false);

@@ -69,10 +69,10 @@ public class GameManager : MonoBehaviour
         blackHoleDistance = Vector2.Distance(ship.transform.position, blackHole.transform.position);
 
         // The displayed value counts from 200 units out and is scaled by 0.1, so 1200 units shows
-        // "100". Inside 200 units it reads negative. The clamp below does not change the display.
-        float hide = blackHoleDistance - 200f;
-
+        // "100". The clamp comes first, so inside 200 units it reads 0.
         if (blackHoleDistance < 200f) blackHoleDistance = 200f;
+
+        float hide = blackHoleDistance - 200f;
 
         blackHoleDistanceText.text = "Black hole distance = " + (hide*.1f).ToString("0");
     }
