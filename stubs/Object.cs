@@ -30,6 +30,7 @@ namespace UnityEngine
             {
                 Component copy = (Component)component.MemberwiseClone();
                 copy.gameObject = clone;
+                if (copy is MonoBehaviour behaviour) behaviour.awoken = behaviour.started = false;
                 clone.components.Add(copy);
             }
 
