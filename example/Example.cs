@@ -13,9 +13,7 @@ public static class Example
 {
     public static void Main()
     {
-        Scenes.Register();
-        SceneManager.LoadScene("MenuScene");
-        Host.Frame();
+        Start();
         Console.Write(Screen());
 
         string line;
@@ -27,6 +25,13 @@ public static class Example
             string refusal = Run(line.Trim());
             Console.Write(refusal == null ? Screen() : refusal + "\n");
         }
+    }
+
+    public static void Start()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene("MenuScene");
+        Host.Frame();
     }
 
     /// <summary>
