@@ -72,7 +72,8 @@ namespace UnityEngine
 
             SendAll("FixedUpdate");
             SendAll("Update");
-            Resume(r => r.body.Current == null ? r.frame < frame : r.body.Current is WaitForSeconds && Time.timeSinceLevelLoad >= r.until);
+            // yield null waits for the next frame, WaitForSeconds for the game clock.
+            Resume(r => r.body.Current is WaitForSeconds ? Time.timeSinceLevelLoad >= r.until : r.body.Current == null && r.frame < frame);
             SendAll("LateUpdate");
             Resume(r => r.body.Current is WaitForEndOfFrame);
 
