@@ -27,12 +27,12 @@ public class BlackHole : MonoBehaviour
 
             Vector3 direction = transform.position - spaceObject.transform.position;
             Vector3 normalised = direction.normalized;
-            float magnitudeSelf = direction.magnitude;
+            float distance = direction.magnitude;
 
-            float mass2 = magnitudeSelf * magnitudeSelf;
+            float distanceSquared = distance * distance;
 
 
-            spaceObject.velocity += normalised / mass2 * GameManager.instance.blackHoleGravity * GameManager.instance.gravityMultipler;
+            spaceObject.velocity += normalised / distanceSquared * GameManager.instance.blackHoleGravity * GameManager.instance.gravityMultipler;
         }
 
 
