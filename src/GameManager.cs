@@ -72,9 +72,7 @@ public class GameManager : MonoBehaviour
         // "100". The clamp comes first, so inside 200 units it reads 0.
         if (blackHoleDistance < 200f) blackHoleDistance = 200f;
 
-        float hide = blackHoleDistance - 200f;
-
-        blackHoleDistanceText.text = "Black hole distance = " + (hide*.1f).ToString("0");
+        blackHoleDistanceText.text = "Black hole distance = " + ((blackHoleDistance - 200f) * .1f).ToString("0");
     }
 
 
