@@ -59,9 +59,6 @@ public class Engines : MonoBehaviour
 
         GameManager.instance.engine.RefreshFuelStatus();
 
-        // Remove
-        List<SpaceObject> items = GameManager.instance.inventory.items;        
-
         // Each slot holding a part is emptied in both the inventory list and the slot display.
         // RemoveFromInventory shows their minimap icons again.
         foreach (InventorySlot slot in GameManager.instance.inventorySlots)
