@@ -36,7 +36,7 @@ public class Inventory : MonoBehaviour
         }
 
 
-        StartCoroutine(Bodge2());
+        StartCoroutine(FillSlotsWithStartingItems());
     }
 
 
@@ -51,9 +51,9 @@ public class Inventory : MonoBehaviour
     {
         // The add happens at end of frame, so IsItemInInventory stays false for the rest of the
         // frame in which the item was picked up. The repair button refreshes after the add.
-        StartCoroutine(Bodge(spaceObject));
+        StartCoroutine(AddAtEndOfFrame(spaceObject));
     }
-    private IEnumerator Bodge(SpaceObject spaceObject)
+    private IEnumerator AddAtEndOfFrame(SpaceObject spaceObject)
     {
         yield return new WaitForEndOfFrame();
 
@@ -70,7 +70,7 @@ public class Inventory : MonoBehaviour
     /// Waits two frames so the deferred adds from Start have landed, then fills slots in list
     /// order. Starting items must not outnumber the slots.
     /// </summary>
-    private IEnumerator Bodge2()
+    private IEnumerator FillSlotsWithStartingItems()
     {
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
